@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TrailMovement : MonoBehaviour
+{
+    public GameObject pencilTip;
+    public float followSpeed;
+    void Update()
+    {
+        // Translate moves this object by the tip's world position times speed and frame time, in
+        // its own local space.
+        gameObject.transform.Translate((Vector2)pencilTip.transform.position * Time.deltaTime * followSpeed);
+    }
+}
