@@ -58,6 +58,6 @@ static string Status()
     return $"t={Time.time:0.00} score={GameObject.Find("Score").GetComponent<TextMeshProUGUI>().text} letters=\"{string.Concat(letters.Select(l => l.GetComponent<TextMeshProUGUI>().text))}\""
         + $" crosses={letters.Sum(l => l.Cast<Transform>().Count(c => c.name == "Cross(Clone)"))} paper={At(paper)} angle={Angle(paper):0} hand={At(hand)} arm={Angle(GameObject.Find("Left_Arm")):0} trail={At(GameObject.Find("Trail"))}"
         + $" held={hand?.transform.Cast<Transform>().FirstOrDefault()?.name ?? "none"}"
-        + $" writing={On(writer?.GetComponent<AudioSource>().isPlaying)} pose={On(writer?.GetComponent<Animator>().GetBool("IsWriting"))} holding={On(hand?.GetComponent<Animator>().GetBool("Holding"))}"
+        + $" writing={On(writer?.GetComponent<AudioSource>().isPlaying)} pose={On(writer?.GetComponent<Animator>().GetBool("IsWriting"))} holding={On(hand?.GetComponent<Animator>().GetBool("Holding"))} onPaper={On(hand?.GetComponent<LeftHandPaperContrl>().isOnPaper)}"
         + $" menu={On(game.endGameMenu.activeSelf)} end={game.endScore.text} high={game.highScoreText.text} badge={On(game.newHighScoreGobj.activeSelf)} tick={On(game.GetComponent<AudioSource>().isPlaying)}";
 }

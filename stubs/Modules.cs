@@ -104,7 +104,7 @@ public static class Physics
 
     public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
     {
-        var nearest = Active.Select(c => (collider: c, distance: c.Enter(ray))).Where(h => h.distance <= maxDistance).MinBy(h => h.distance);
+        var nearest = Active.Select(c => (collider: c, distance: c.Enter(ray))).Where(h => h.distance <= maxDistance).OrderBy(h => h.distance).FirstOrDefault();
         hit = new RaycastHit { point = ray.origin + ray.direction * nearest.distance, transform = nearest.collider?.transform };
         return nearest.collider != null;
     }
