@@ -56,8 +56,8 @@ public static class DeskScene
         (holder.paper, holder.canvas, holder.rotationSpeed, holder.leftHandAnimator) = (paper, canvas, 15, leftHand.AddComponent<Animator>());
         var arm = Make("Left_Arm", canvas, 0, 0).AddComponent<LeftHandArmRotation>();
         (arm.target, arm.speed) = (leftHand.transform, 5);
-        var trail = Make("Trail", canvas, 400, 300).AddComponent<TrailMovement>();
-        (trail.pencilTip, trail.followSpeed) = (tip, 0.01f);
+        var trail = Make("Trail", canvas, 300, 300).AddComponent<TrailMovement>();
+        (trail.pencilTip, trail.followSpeed) = (tip, 5);
         var generator = Make("Paper Generator", null, 0, 0).AddComponent<PaperGenerator>();
         (generator.startAnimationPaper, generator.examPaperParent, generator.paperPrefabs, generator.paperSprites) = (Make("Start Paper", canvas, 400, 300), examPaperParent, paperPrefabs, sprites);
         generator.startAnimationPaper.AddComponent<Image>();

@@ -68,6 +68,12 @@ public class LettersDetection : MonoBehaviour
         }
     }
 
+    // A pending CrossIntervalCounter dies with the letters when the scene reloads.
+    void OnDestroy()
+    {
+        crossAllower = true;
+    }
+
     void CrossIntervalCounter()
     {
         Debug.Log("changed cross allower state.");

@@ -48,7 +48,8 @@ public class RightHandManager : MonoBehaviour
                 isWriting = true;
                 writingAudioSource.Play();
                 // The isWriting guard keeps a held button from starting a new coroutine every
-                // frame.
+                // frame; an old writer still waiting out its delay is stopped first.
+                StopAllCoroutines();
                 StartCoroutine(WriteText());
             }
         }
@@ -109,7 +110,7 @@ public class RightHandManager : MonoBehaviour
                 }
             }
             //add point to player score every scoreInterval letters
-            if(sentenceCounter % scoreInterval == 0)
+            if(letterCounter % scoreInterval == 0)
             {
                 playerScore++;
                 scoreAnimator.SetTrigger("GotScore");

@@ -6,8 +6,8 @@ public class TrailMovement : MonoBehaviour
     public float followSpeed;
     void Update()
     {
-        // Translate moves this object by the tip's world position times speed and frame time, in
+        // Translate moves this object by its distance to the tip times speed and frame time, in
         // its own local space.
-        gameObject.transform.Translate((Vector2)pencilTip.transform.position * Time.deltaTime * followSpeed);
+        gameObject.transform.Translate((Vector2)(pencilTip.transform.position - transform.position) * Time.deltaTime * followSpeed);
     }
 }

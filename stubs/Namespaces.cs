@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex)
         {
-            GameObject.all.ForEach(o => o.destroyed = true);
+            GameObject.all.ForEach(o => { o.SendMessage("OnDestroy"); o.destroyed = true; });
             GameObject.all.Clear();
             PlayerLoop.routines.Clear();
             PlayerLoop.invokes.Clear();

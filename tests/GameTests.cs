@@ -40,9 +40,12 @@ public class GameTests
     public void HoldingTheRightButtonOnThePaperWritesTheSentenceUntilReleased()
     {
         Input.buttons[1] = true;
+        Run(0.1f);
+        Release(1);
+        Run(0.02f);
+        Input.buttons[1] = true;
         Run(1.5f);
-        var text = string.Concat(Letters.Select(l => l.GetComponent<TextMeshProUGUI>().text));
-        Assert.True(text.Length > 3 && "Thequickbrownfox".StartsWith(text), text);
+        Assert.Equal("Thequi", string.Concat(Letters.Select(l => l.GetComponent<TextMeshProUGUI>().text)));
         Assert.NotEqual("0", Score);
         Release(1);
         Run(0.1f);
@@ -57,8 +60,11 @@ public class GameTests
     [InlineData(9)]
     public void LettersPiledAtOneSpotGetOneCrossAndThePenaltyNeverBelowZero(int penalty)
     {
-        Get<RightHandManager>("Right_Hand").letterTransform.GetComponent<LettersDetection>().crossingScorePenaltyAmount = penalty;
         Input.buttons[1] = true;
+        Run(2.1f);
+        Input.keysDown.Add(KeyCode.R);
+        Run(0.02f);
+        Get<RightHandManager>("Right_Hand").letterTransform.GetComponent<LettersDetection>().crossingScorePenaltyAmount = penalty;
         Run(1.6f);
         Release(1);
         var score = int.Parse(Score);
@@ -120,16 +126,15 @@ public class GameTests
     [Fact]
     public void TheArmTurnsTowardTheHandAndTheTrailMoves()
     {
-        var trail = At("Trail").x;
         Run(2);
         Assert.Equal(-Mathf.Atan2(300, 400) * Mathf.Rad2Deg, Angle("Left_Arm"), 1);
-        Assert.Equal(trail + 400 * 0.01f * 2, At("Trail").x, 1);
+        Assert.Equal(400, At("Trail").x, 1);
     }
 
     [Fact]
     public void RoundsEndWithTheMenuAndKeepTheHighScoreUntilRestarted()
     {
-        foreach (var (writing, score, high, badge) in new[] { (0.2f, "1", "1", false), (0.7f, "2", "2", true), (0.2f, "1", "2", false) })
+        foreach (var (writing, score, high, badge) in new[] { (0.2f, "0", "0", false), (0.7f, "1", "1", true), (0.2f, "0", "1", false) })
         {
             var game = Get<GameManager>("Game");
             Assert.True(game.endGameMenu.activeSelf && !game.newHighScoreGobj.activeSelf && Score == "0" && Letters.Length == 0);
