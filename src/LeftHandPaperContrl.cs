@@ -22,7 +22,7 @@ public class LeftHandPaperContrl : MonoBehaviour
     private Vector3 offset;
     private Vector3 scanPos;
     private Vector3 rayForward;
-    private bool alreadyNotHoldingSth;
+    private bool alreadyHoldingSth;
     private bool scrollingMWheel;
     private GameObject heldObject;
     private RaycastHit hit;
@@ -49,9 +49,9 @@ public class LeftHandPaperContrl : MonoBehaviour
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
         //held object to canvas' parent destination back
-        if (Input.GetMouseButtonUp(0) && alreadyNotHoldingSth) 
+        if (Input.GetMouseButtonUp(0) && alreadyHoldingSth) 
         {
-            alreadyNotHoldingSth = false;
+            alreadyHoldingSth = false;
             try
             {
                 heldObject.transform.SetParent(canvas.transform);
@@ -60,7 +60,7 @@ public class LeftHandPaperContrl : MonoBehaviour
             leftHandAnimator.SetBool("Holding", false);
         }
         //hold-raycast
-        if (Input.GetMouseButton(0) && Physics.Raycast(ray, out hit, 100.0f) && alreadyNotHoldingSth == false)
+        if (Input.GetMouseButton(0) && Physics.Raycast(ray, out hit, 100.0f) && alreadyHoldingSth == false)
         {
             Debug.DrawLine(ray.origin, hit.point);
             try
@@ -73,7 +73,7 @@ public class LeftHandPaperContrl : MonoBehaviour
                 }
             }
             catch { }
-            alreadyNotHoldingSth = true; //couritne tutuyros
+            alreadyHoldingSth = true; //couritne tutuyros
             leftHandAnimator.SetBool("Holding", true);
         }
 
